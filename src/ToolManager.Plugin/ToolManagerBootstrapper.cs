@@ -8,7 +8,6 @@ using System.Linq;
 using System.Configuration;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Prism.Unity;
 using TDM.Cam.DataService.Contracts;
 using TDM.Cam.GenericCamUI;
 using TDM.External.Logger;
@@ -53,7 +52,7 @@ namespace ToolManager.Plugin
 
             if (ToolManagerBootstrapper == null)
             {
-                var asspath = Path.GetDirectoryName(Assembly.GetEntryAssembly().Location) + @"\ToolManager.Plugin.dll";
+                var asspath = Path.Combine(Path.GetDirectoryName(Assembly.GetEntryAssembly().Location), "ToolManager.Plugin.dll");
                 if (!File.Exists(asspath + ".config"))
                 {
                     Logger.WriteLine(System.Diagnostics.TraceEventType.Error, "ToolManager.Plugin.dll.config does not exist in directory " + asspath + ".config");
