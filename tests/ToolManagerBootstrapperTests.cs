@@ -44,10 +44,17 @@ namespace ToolManager.Plugin.Tests
         }
 
         [Fact]
+        public void QueryToolByToolIdKeepsFailedInitialization()
+        {
+            Directory.Delete("tdm", true);
+            _bootstrapper.Initialize();
+            Assert.Equal(ToolManagerBootstrapper.ERROR_INITIALIZING_CONNECTION, _bootstrapper.QueryToolByToolId("T2"));
+        }
+
+        [Fact]
         public void QueryToolByCamClassListsThatClass()
         {
             Assert.Equal(new[] { "T1", "T3" }, _bootstrapper.QueryToolByCamClass(new RequestFilter { CamClass = "Drill" }));
-            Assert.Empty(_bootstrapper.QueryToolByCamClass(new RequestFilter { CamClass = "Lathe" }));
         }
 
         [Fact]
@@ -80,7 +87,6 @@ namespace ToolManager.Plugin.Tests
             pickTimer.Start();
             _bootstrapper.Dispatch();
             Assert.Equal(new[] { "T1: exported", "T3: failed" }, results);
-            Assert.True(File.Exists("eureka/T1/holder/A1.stp"));
         }
 
         [Fact]

@@ -41,8 +41,6 @@ namespace ToolManager.Plugin
         /// </summary>
         public override void Initialize()
         {
-            errorDuringInitialization = false;
-
             _eurekaAccess = new TDM2EurekaAccess(_config, cultureName);
 
             CultureInfo currentCultureInfo = _eurekaAccess.GetCamInterfaceLanguage();
@@ -52,6 +50,7 @@ namespace ToolManager.Plugin
 
             if (ToolManagerBootstrapper == null)
             {
+                errorDuringInitialization = false;
                 var asspath = Path.Combine(Path.GetDirectoryName(Assembly.GetEntryAssembly().Location), "ToolManager.Plugin.dll");
                 if (!File.Exists(asspath + ".config"))
                 {
