@@ -21,7 +21,7 @@ namespace ToolManager.Plugin
         {
             Cursor.Current = Cursors.WaitCursor;
 
-            using (var zip = ZipFile.Read(_camDataRepository.GetFilePackage(tool.AssetId, default(MappingFileType?))))
+            using (var zip = ZipFile.Read(_camDataRepository.GetFilePackage(tool.AssetId, null)))
             using (var tmpDirectory = new TemporaryDirectory())
             {
                 zip.ExtractAll(tmpDirectory.DirectoryInfo.FullName);
