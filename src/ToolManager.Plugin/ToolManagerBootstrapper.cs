@@ -59,9 +59,9 @@ namespace ToolManager.Plugin
                 }
                 
                 // Create the custom Form  
-                ToolManagerBootstrapper = new global::TDM.Cam.GenericCamUI.Bootstrapper((Form)ToolManagerForm, asspath, Thread.CurrentThread.CurrentUICulture);
+                ToolManagerBootstrapper = new Bootstrapper(ToolManagerForm, asspath, Thread.CurrentThread.CurrentUICulture);
                 // Subscribe to closing to not really close down  
-                ToolManagerForm.FormClosing += new FormClosingEventHandler(delegate(object sender, FormClosingEventArgs e)
+                ToolManagerForm.FormClosing += delegate(object sender, FormClosingEventArgs e)
                 {
                     if (e.CloseReason == CloseReason.UserClosing)
                     {
@@ -71,7 +71,7 @@ namespace ToolManager.Plugin
                             ToolManagerForm.Visible = false;
                         }
                     }
-                });
+                };
 
                 _config = ConfigurationManager.OpenExeConfiguration(asspath);
 
